@@ -15,7 +15,7 @@ namespace smartdialer
     {
         public int ID { get; set; }
         private string _name;
-        public string FirstName
+        public string name
         {
             get
             {
@@ -28,7 +28,7 @@ namespace smartdialer
         }
 
         private string _last;
-        public string LastName
+        public string last
         {
             get
             {
@@ -75,7 +75,7 @@ namespace smartdialer
             }
         }
         private string _num;
-        public string PhoneNumber
+        public string num
         {
             get
             {

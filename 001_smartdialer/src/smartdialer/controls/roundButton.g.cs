@@ -1,0 +1,45 @@
+#pragma warning disable 1591
+
+namespace smartdialer {
+    using System;
+    using System.Windows;
+    using System.Windows.Automation;
+    using System.Windows.Automation.Peers;
+    using System.Windows.Automation.Provider;
+    using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Ink;
+    using System.Windows.Interop;
+    using System.Windows.Markup;
+    using System.Windows.Media;
+    using System.Windows.Media.Animation;
+    using System.Windows.Media.Effects;
+    using System.Windows.Resources;
+    using System.Windows.Shapes;
+    using System.Windows.Threading;
+    using Microsoft.Phone.Controls;
+    using Microsoft.Phone.Shell;
+    
+    
+    public partial class roundButton : System.Windows.Controls.UserControl {
+        
+        internal System.Windows.Controls.Button btn;
+        
+        internal System.Windows.Controls.Image img;
+        
+        private bool _contentLoaded;
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/smartdialer;component/controls/roundButton.xaml", System.UriKind.Relative));
+            this.btn = ((System.Windows.Controls.Button)(this.FindName("btn")));
+            this.img = ((System.Windows.Controls.Image)(this.FindName("img")));
+        }
+    }
+}
+
+#pragma warning restore 1591
