@@ -1,5 +1,6 @@
 // Stand-in for Windows Phone 7: System.Windows.Controls, .Primitives and .Shapes, as the project calls them. No renderer.
 using System.Collections;
+using System.Collections.Specialized;
 using System.Windows.Input;
 using System.Windows.Media;
 
@@ -145,23 +146,33 @@ namespace System.Windows.Controls
     public class ItemsControl : Control
     {
         readonly ItemCollection items;
+        IEnumerable source;
         public ItemsControl() { items = new ItemCollection(this); }
-        public IEnumerable ItemsSource { get; set; }
         public DataTemplate ItemTemplate { get; set; }
 
-        /// <summary>the items: those of ItemsSource when it is set</summary>
+        /// <summary>its items are taken when it is set; a source that tells its changes is followed</summary>
+        public IEnumerable ItemsSource
+        {
+            get { return source; }
+            set { source = value; Take(); }
+        }
+
         public ItemCollection Items
         {
             get
             {
-                if (ItemsSource != null)
-                {
-                    items.Clear();
-                    foreach (object o in ItemsSource)
-                        items.Add(o);
-                }
+                if (source is INotifyCollectionChanged)
+                    Take();
                 return items;
             }
+        }
+
+        void Take()
+        {
+            items.Clear();
+            if (source != null)
+                foreach (object o in source)
+                    items.Add(o);
         }
     }
 

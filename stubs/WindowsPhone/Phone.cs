@@ -234,6 +234,7 @@ namespace Microsoft.Phone.Controls
 
     public class Pivot : ListBox
     {
+        public Pivot() { SelectedIndex = 0; }
         public string Title { get; set; }
     }
 

@@ -142,7 +142,8 @@ namespace System.Windows
 
         internal void OnUnhandledException(Exception e)
         {
-            Console.WriteLine("[UnhandledException] " + e.GetType().Name + ": " + e.Message);
+            Exception inner = e.InnerException ?? e;
+            Console.WriteLine("[UnhandledException] " + inner.GetType().Name + ": " + inner.Message);
             UnhandledException?.Invoke(this, new ApplicationUnhandledExceptionEventArgs { ExceptionObject = e });
         }
     }

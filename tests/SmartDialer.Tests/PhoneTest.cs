@@ -1,0 +1,71 @@
+using System.IO;
+using System.IO.IsolatedStorage;
+using System.Linq;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using Microsoft.Devices.Sensors;
+using Microsoft.Phone;
+using PhoneHost;
+using smartdialer;
+
+namespace SmartDialer.Tests
+{
+    /// <summary>runs the app on the phone stand-in, as PhoneHost does, from a new install</summary>
+    public abstract class PhoneTest
+    {
+        protected Phone phone;
+
+        protected static _contact Ann() { return new _contact(1, "Ann", "Lee", "+1 555 0101", "") { email = "ann@example.com" }; }
+        protected static _contact Bob() { return new _contact(2, "Bob", "Kim", "(555) 0202", "") { email = "" }; }
+        protected static _contact Carl() { return new _contact(3, "Carl", "Jones", "2345", "") { email = "" }; }
+
+        protected PhoneTest()
+        {
+            IsolatedStorageFile.GetUserStoreForApplication().Remove();
+            App.settings = new settings();
+            App.CONTACTS = new _contacts();
+            App.FAVS = new FavoriteList();
+            StandIn.Shown.Clear();
+            Popup.open.Clear();
+            Accelerometer.started.Clear();
+            Control.focused = null;
+        }
+
+        /// <summary>puts the contacts and favourites into storage, then starts the app</summary>
+        protected void Start(params object[] stored)
+        {
+            foreach (object o in stored)
+                if (o is _contact c) App.CONTACTS.AddAndSave(c); else App.FAVS.AddAndSave((Favorite)o);
+            Restart();
+        }
+
+        /// <summary>a new start of the app on what storage holds</summary>
+        protected void Restart()
+        {
+            App.settings = new settings();
+            App.CONTACTS = new _contacts();
+            App.FAVS = new FavoriteList();
+            App.FLAG = false;
+            App.AdBitmap = null;
+            App.adUri = null;
+            App.PPenabled = false;
+            App.SalePrice = "";
+            phone = new Phone();
+        }
+
+        protected void Do(params string[] lines)
+        {
+            foreach (string l in lines)
+                phone.Do(l);
+        }
+
+        protected string Screen()
+        {
+            StringWriter w = new StringWriter();
+            phone.Screen(w);
+            return w.ToString();
+        }
+
+        protected static string Shown { get { return StandIn.Shown.LastOrDefault(); } }
+    }
+}
