@@ -66,7 +66,6 @@ namespace smartdialer
                 }
                 catch { }
             };
-            client.CloseAsync();
             if (App.settings.getSetting("cil") == null)
             {
                     try
@@ -84,7 +83,6 @@ namespace smartdialer
                                     App.settings.setSetting("cil", "");
                                 }
                         };
-                        client.CloseAsync();
                     }
                     catch { }
             }

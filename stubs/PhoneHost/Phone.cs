@@ -113,7 +113,7 @@ namespace PhoneHost
                         {
                             Key k = char.IsDigit(c) ? Key.D0 + (c - '0') : char.IsLetter(c) && c < 128 ? Key.A + (char.ToUpper(c) - 'A') : c == ' ' ? Key.Space : Key.Unknown;
                             t.OnKeyDown(k);
-                            t.Text += c;
+                            t.Type(c);
                             t.OnKeyUp(k);
                         }
                     };

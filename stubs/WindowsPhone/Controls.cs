@@ -122,12 +122,16 @@ namespace System.Windows.Controls
                 if (text == value)
                     return;
                 text = value;
+                allSelected = false;
                 TextChanged?.Invoke(this, new TextChangedEventArgs());
             }
         }
 
-        /// <summary>the whole text is selected; no selection is kept, as nothing reads it</summary>
-        public void SelectAll() { }
+        bool allSelected;
+        public void SelectAll() { allSelected = text != ""; }
+
+        /// <summary>a typed character: it replaces the selection</summary>
+        internal void Type(char c) { Text = (allSelected ? "" : text) + c; }
     }
 
     public class Image : FrameworkElement

@@ -1,9 +1,11 @@
+using System;
 using System.IO;
 using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Microsoft.Devices.Sensors;
+using Internet;
 using Microsoft.Phone;
 using PhoneHost;
 using smartdialer;
@@ -14,6 +16,21 @@ namespace SmartDialer.Tests
     public abstract class PhoneTest
     {
         protected Phone phone;
+        static readonly StringWriter log = new StringWriter();
+        protected static readonly Server server = StartServer();
+
+        /// <summary>the servers' stand-ins, reached through the proxy that the environment names, as the start does</summary>
+        static Server StartServer()
+        {
+            Server s = new Server { Log = TextWriter.Synchronized(log) };
+            s.Start(0);
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + s.Port);
+            Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + s.Port);
+            return s;
+        }
+
+        /// <summary>the requests that the servers served</summary>
+        protected static string Served { get { lock (log) return log.ToString(); } }
 
         protected static _contact Ann() { return new _contact(1, "Ann", "Lee", "+1 555 0101", "") { email = "ann@example.com" }; }
         protected static _contact Bob() { return new _contact(2, "Bob", "Kim", "(555) 0202", "") { email = "" }; }
@@ -21,6 +38,10 @@ namespace SmartDialer.Tests
 
         protected PhoneTest()
         {
+            lock (log) log.GetStringBuilder().Clear();
+            server.Contacts = new[] { "Ann Lee|+1 555 0101|ann@example.com", "Bob Kim|(555) 0202|", "Carl Jones|2345|carl@example.com", "Dora Wu||dora@example.com", "Eve Stone|+86 10 5555 0105|" }.Select(l => l.Split('|')).ToList();
+            server.NoAd = server.NoFill = server.PayPal = false;
+            server.Sale = "";
             IsolatedStorageFile.GetUserStoreForApplication().Remove();
             App.settings = new settings();
             App.CONTACTS = new _contacts();

@@ -118,7 +118,6 @@ namespace smartdialer
                         txtresult.Text = AppResources.thanks + "\n\n"+AppResources.order.Replace("\\n","\n");
                     }
                 });
-                sda.CloseAsync();
             }
 
         }
@@ -144,7 +143,6 @@ namespace smartdialer
                     }
                     catch { btnsubscribe.IsEnabled = true; }
                 });
-                sda.CloseAsync();
             }
         }
 
