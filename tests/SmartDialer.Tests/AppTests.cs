@@ -140,6 +140,7 @@ namespace SmartDialer.Tests
             Start(Ann(), Carl());
             Do("tap srchChar", "tap pivot 1", "menu 1");
             Restart();
+            PassAd();
             Assert.Contains("Pivot pivot: selected 1", Screen());
             Do("tap pivot 0", "type search l");
             Assert.Equal(new[] { "Ann Lee | +1 555 0101" }, Items(Screen(), "list"));

@@ -52,12 +52,25 @@ namespace SmartDialer.Tests
             Control.focused = null;
         }
 
-        /// <summary>puts the contacts and favourites into storage, then starts the app</summary>
+        /// <summary>puts the contacts and favourites into storage, then starts the app and passes its ad</summary>
         protected void Start(params object[] stored)
+        {
+            Store(stored);
+            Restart();
+            PassAd();
+        }
+
+        protected static void Store(params object[] stored)
         {
             foreach (object o in stored)
                 if (o is _contact c) App.CONTACTS.AddAndSave(c); else App.FAVS.AddAndSave((Favorite)o);
-            Restart();
+        }
+
+        /// <summary>continue, on the ad that a start shows</summary>
+        protected void PassAd()
+        {
+            if (phone.Page is Ad) Do("tap _continue");
+            if (phone.Page is callAds) Do("tap LayoutRoot 0");
         }
 
         /// <summary>a new start of the app on what storage holds</summary>

@@ -28,6 +28,7 @@ namespace SmartDialer.Tests
         {
             Start();
             Do("tap SyncButton");
+            PassAd();
             Assert.StartsWith("MainPage", Screen());
             Assert.Contains("contacts?page=2", Served);
             Assert.Equal(new[] { "Ann Lee", "Bob Kim", "Carl Jones", "Eve Stone" }, new _contacts().Select(c => c.fullname));

@@ -67,6 +67,12 @@ namespace smartdialer
                 this.NavigationService.Navigate(new Uri("/login.xaml", UriKind.Relative));
                 return;
             }
+            if (!App.FLAG && !LicenseCheck.hasLicense())
+            {
+                App.FLAG = true;
+                this.NavigationService.Navigate(new Uri(App.adUri != null ? "/Ad.xaml" : "/callAds.xaml", UriKind.Relative));
+                return;
+            }
             if (this.pivot.SelectedIndex == 0)
             {
                 this.search.Focus();
