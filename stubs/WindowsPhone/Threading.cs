@@ -75,6 +75,7 @@ namespace System.Windows.Threading
 
     public class DispatcherTimer
     {
+        internal static readonly List<DispatcherTimer> running = new List<DispatcherTimer>();
         Timer timer;
         public event EventHandler Tick;
         public TimeSpan Interval { get; set; }
@@ -83,12 +84,14 @@ namespace System.Windows.Threading
         {
             Stop();
             timer = new Timer(_ => Dispatcher.Post(() => Tick?.Invoke(this, EventArgs.Empty)), null, Interval, Interval);
+            lock (running) running.Add(this);
         }
 
         public void Stop()
         {
             if (timer != null) timer.Dispose();
             timer = null;
+            lock (running) running.Remove(this);
         }
     }
 }

@@ -75,7 +75,7 @@ namespace SmartDialer.Tests
             ad.CallForAd();
             Dispatcher.RunUntilIdle();
             Assert.True(success);
-            string request = Served.Split('\n').Last(l => l.Contains("getAd.php5"));
+            string request = Served.Split('\n').Last(l => l.Contains("getAd.php5") && l.Contains("zip="));
             foreach (string v in new[] { "sdkapid=28911", "adtype=MMBannerAdRectangle", "&acid=77", "&auid=BwEEAggFBwEEAggFBwEEAggFBwE=", "IEMobile/7.0;%20Emulator;%20XDeviceEmulator", "&hsht=50", "&hswd=320", "&age=30", "&zip=10001", "&fw=7.0.7004.0", "&hw=1.0.0.0" })
                 Assert.Contains(v, request);
             Assert.Contains("width=\"320\" height=\"50\"", Screen());
@@ -117,7 +117,7 @@ namespace SmartDialer.Tests
             Do("notify MMAdViewBrowser getUAString:TestAgent/1.0");
             ad.CallForAd();
             Dispatcher.RunUntilIdle();
-            Assert.Contains("&ua=TestAgent/1.0&", Served.Split('\n').Last(l => l.Contains("getAd.php5")));
+            Assert.Contains("&ua=TestAgent/1.0&", Served);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Threading;
 using Microsoft.Devices.Sensors;
 using Internet;
 using Microsoft.Phone;
@@ -50,6 +51,8 @@ namespace SmartDialer.Tests
             Popup.open.Clear();
             Accelerometer.started.Clear();
             Control.focused = null;
+            lock (DispatcherTimer.running)
+                DispatcherTimer.running.ToList().ForEach(t => t.Stop());
         }
 
         /// <summary>puts the contacts and favourites into storage, then starts the app and passes its ad</summary>
