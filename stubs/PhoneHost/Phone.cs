@@ -48,8 +48,10 @@ namespace PhoneHost
 
         public PhoneApplicationPage Page { get { return (PhoneApplicationPage)App.RootFrame.Content; } }
 
+        /// <summary>the user leaves the app: its page is navigated from, then the app closes</summary>
         public void Close()
         {
+            Page.OnNavigatedFrom(new System.Windows.Navigation.NavigationEventArgs(null, new Uri("app://external/")));
             PhoneApplicationService.Current.OnClosing();
             Dispatcher.RunUntilIdle();
         }

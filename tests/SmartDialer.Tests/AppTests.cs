@@ -138,7 +138,7 @@ namespace SmartDialer.Tests
         public void KeyboardAndPivotPageAreRememberedAtTheNextStart()
         {
             Start(Ann(), Carl());
-            Do("tap srchChar", "tap pivot 1", "menu 1");
+            Do("tap srchChar", "tap pivot 1", "back");
             Restart();
             PassAd();
             Assert.Contains("Pivot pivot: selected 1", Screen());
