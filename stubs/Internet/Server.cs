@@ -168,7 +168,7 @@ namespace Internet
                 int number = (n - 1) * PageSize + i;
                 b.Append("<li id=ic" + i.ToString("x") + "><IMG class=c_ic_tile src=\"http://" + host + "/pic/" + number + ".png\"><span class=\"c_lnw\">" + c[0] + "</span>");
                 if (c.Length > 1 && c[1] != "")
-                    b.Append("<a class=\"CallAction_" + (i - 1) + " t\" href=\"tel:" + string.Concat(c[1].Select(ch => char.IsLetterOrDigit(ch) ? ch.ToString() : "%" + ((int)ch).ToString("x2"))) + "\">call</a>");
+                    b.Append("<a class=\"CallAction_" + (i - 1) + " t\" href=\"tel:" + string.Concat(c[1].Select(ch => char.IsLetterOrDigit(ch) || "-._~".IndexOf(ch) > -1 ? ch.ToString() : "%" + ((int)ch).ToString("x2"))) + "\">call</a>");
                 if (c.Length > 2 && c[2] != "")
                     b.Append("<a class=\"Email_" + (i - 1) + " t\" href=\"mailto:" + c[2] + "\">mail</a>");
                 b.Append("</li>\n");

@@ -106,13 +106,14 @@ namespace SmartDialer.Tests
         [Fact]
         public void SortedOrderIsSavedOnDone()
         {
-            Start(Ann(), Bob(), new Favorite("Lee+1 555 0101", 0, 0), new Favorite("Kim(555) 0202", 0, 1));
-            Do("tap pivot 1", "appbar 1", "tap favorites 1");
-            Assert.Equal(new[] { "Bob Kim | (555) 0202", "Ann Lee | +1 555 0101" }, Items(Screen(), "favorites"));
-            Assert.Equal(0, new FavoriteList().getContact("Lee+1 555 0101").order);
+            Start(Ann(), Bob(), Carl(), new Favorite("Lee+1 555 0101", 0, 0), new Favorite("Kim(555) 0202", 0, 1), new Favorite("Jones2345", 0, 2));
+            Do("tap pivot 1", "appbar 1", "tap favorites 2");
+            Assert.Equal(new[] { "Ann Lee | +1 555 0101", "Carl Jones | 2345", "Bob Kim | (555) 0202" }, Items(Screen(), "favorites"));
+            Assert.Equal(2, new FavoriteList().getContact("Jones2345").order);
+            Do("tap favorites 2", "tap favorites 1", "tap favorites 2");
+            Assert.Equal(new[] { "Bob Kim | (555) 0202", "Carl Jones | 2345", "Ann Lee | +1 555 0101" }, Items(Screen(), "favorites"));
             Do("tap btnok");
-            Assert.Equal(1, new FavoriteList().getContact("Lee+1 555 0101").order);
-            Assert.Equal(0, new FavoriteList().getContact("Kim(555) 0202").order);
+            Assert.Equal(new[] { 2, 0, 1 }, new FavoriteList().Select(f => f.order));
         }
 
         [Fact]

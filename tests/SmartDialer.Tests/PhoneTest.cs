@@ -40,7 +40,7 @@ namespace SmartDialer.Tests
         protected PhoneTest()
         {
             lock (log) log.GetStringBuilder().Clear();
-            server.Contacts = new[] { "Ann Lee|+1 555 0101|ann@example.com", "Bob Kim|(555) 0202|", "Carl Jones|2345|carl@example.com", "Dora Wu||dora@example.com", "Eve Stone|+86 10 5555 0105|" }.Select(l => l.Split('|')).ToList();
+            server.Contacts = new[] { "Ann Lee|+1 555 0101|ann@example.com", "Bob Kim|(555) 0202|", "Carl Jones|23-45|carl@example.com", "Dora Wu||dora@example.com", "Eve Stone|+86 10 5555 0105|" }.Select(l => l.Split('|')).ToList();
             server.NoAd = server.NoFill = server.PayPal = false;
             server.Sale = "";
             IsolatedStorageFile.GetUserStoreForApplication().Remove();

@@ -34,8 +34,8 @@ namespace SmartDialer.Tests
             Assert.Equal(new[] { "Ann Lee", "Bob Kim", "Carl Jones", "Eve Stone" }, new _contacts().Select(c => c.fullname));
             Assert.Equal("+86 10 5555 0105", App.CONTACTS.Last().num);
             Assert.Equal(4, IsolatedStorageFile.GetUserStoreForApplication().GetFileNames("th/*").Length);
-            Do("type search 78");
-            Assert.Contains("Eve Stone | +86 10 5555 0105", Screen());
+            Do("type search 2345");
+            Assert.Contains("Carl Jones | 23-45", Screen());
         }
 
         [Fact]

@@ -341,9 +341,9 @@ namespace smartdialer
             {
                 this.Focus();
                 int curr = F.order;
-                for (int x = curr; x > pos; x--)
+                foreach (Favorite o in App.FAVS.Where(f => f.order >= pos && f.order < curr))
                 {
-                    App.FAVS[x - 1].order = x;
+                    o.order++;
                 }
                 F.order = pos;
                 this.loadFavorites();
