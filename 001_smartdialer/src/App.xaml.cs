@@ -57,6 +57,7 @@ namespace smartdialer
                         byte[] b1 = args.Result;
                         MemoryStream ms1 = new MemoryStream();
                         ms1.Write(b1, 0, b1.Length);
+                        ms1.Position = 0;
                         AdBitmap = new WriteableBitmap(400, 400);
                         AdBitmap.SetSource(ms1);
                         adUri = args.uri;

@@ -400,7 +400,6 @@ namespace Microsoft.Devices.Sensors
         public double X { get; internal set; }
         public double Y { get; internal set; }
         public double Z { get; internal set; }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", X, Y, Z); }
     }
 
     /// <summary>readings come from the host's tilt</summary>

@@ -76,7 +76,7 @@ namespace SmartDialer.Tests
             Dispatcher.RunUntilIdle();
             Assert.True(success);
             string request = Served.Split('\n').Last(l => l.Contains("getAd.php5") && l.Contains("zip="));
-            foreach (string v in new[] { "sdkapid=28911", "adtype=MMBannerAdRectangle", "&acid=77", "&auid=BwEEAggFBwEEAggFBwEEAggFBwE=", "IEMobile/7.0;%20Emulator;%20XDeviceEmulator", "&hsht=50", "&hswd=320", "&age=30", "&zip=10001", "&fw=7.0.7004.0", "&hw=1.0.0.0" })
+            foreach (string v in new[] { "sdkapid=28911", "adtype=MMBannerAdRectangle", "&acid=77", "&auid=BwEEAggFBwEEAggFBwEEAggFBwE%3D", "IEMobile%2F7.0%3B%20Emulator%3B%20XDeviceEmulator", "&hsht=50", "&hswd=320", "&age=30", "&zip=10001", "&fw=7.0.7004.0", "&hw=1.0.0.0" })
                 Assert.Contains(v, request);
             Assert.Contains("width=\"320\" height=\"50\"", Screen());
         }
@@ -87,12 +87,15 @@ namespace SmartDialer.Tests
             server.NoFill = true;
             MMAdView ad = new MMAdView();
             string raised = "";
+            int thread = 0;
             ad.MMAdViewReady += (o, e) => raised += "ready ";
             ad.MMAdSuccess += (o, e) => raised += "success ";
-            ad.MMAdFailure += (o, e) => raised += "failure ";
+            ad.MMAdFailure += (o, e) => { raised += "failure "; thread = System.Environment.CurrentManagedThreadId; };
             StandIn.RaiseLoaded(ad);
-            Dispatcher.RunUntilIdle();
+            for (int i = 0; i < 5 && thread == 0; i++)  // the ad request is not among the UI thread's pending work
+                Dispatcher.RunUntilIdle();
             Assert.Equal("ready failure ", raised);
+            Assert.Equal(System.Environment.CurrentManagedThreadId, thread);
         }
 
         [Fact]
@@ -114,10 +117,10 @@ namespace SmartDialer.Tests
             Assert.Equal("[WebBrowserTask] http%3A%2F%2Fm.example%2Fapp", Shown);
             Do("notify MMAdViewBrowser shouldOpenMovie:http://v.example/a.mp4");
             Assert.Equal("[MediaPlayerLauncher] http://v.example/a.mp4", Shown);
-            Do("notify MMAdViewBrowser getUAString:TestAgent/1.0");
+            Do("notify MMAdViewBrowser getUAString:Test Agent/1.0; x&hswd=1");
             ad.CallForAd();
             Dispatcher.RunUntilIdle();
-            Assert.Contains("&ua=TestAgent/1.0&", Served);
+            Assert.Contains("&ua=Test%20Agent%2F1.0%3B%20x%26hswd%3D1&", Served);
         }
 
         [Fact]
@@ -125,8 +128,10 @@ namespace SmartDialer.Tests
         {
             HostedAd();
             Do("notify MMAdViewBrowser shouldOverlay:false", "link MMAdViewBrowser http://v.example/clip.mp4");
-            Assert.Equal("[MediaPlayerLauncher] http://v.example/clip.mp4", StandIn.Shown[0]);
-            Do("notify MMAdViewBrowser shouldOverlay:true", "link MMAdViewBrowser " + landing, "link MMOverlayViewBrowser http://v.example/clip.wmv");
+            Assert.Equal("[MediaPlayerLauncher] http://v.example/clip.mp4", Assert.Single(StandIn.Shown));
+            Do("notify MMAdViewBrowser shouldOverlay:true", "link MMAdViewBrowser http://v.example/clip.mp4");
+            Assert.Empty(Popup.open);
+            Do("link MMAdViewBrowser " + landing, "link MMOverlayViewBrowser http://v.example/clip.wmv");
             Assert.Equal("[MediaPlayerLauncher] http://v.example/clip.wmv", Shown);
             Assert.DoesNotContain("clip.wmv", Served);
         }
@@ -152,9 +157,12 @@ namespace SmartDialer.Tests
             Assert.Equal("[MarketplaceDetailTask] abc (Applications)", Shown);
             Do("tap button");
             Assert.True(bar.IsVisible);
-            Assert.DoesNotContain(Popup.open, p => p.Child is System.Windows.Controls.Grid);
+            Assert.Empty(Popup.open);
             Do("link MMAdViewBrowser " + landing, "notify MMOverlayViewBrowser shouldCloseOverlay");
             Assert.DoesNotContain("MMOverlayViewBrowser", Screen());
+            Assert.True(bar.IsVisible);
+            Do("back");
+            Assert.StartsWith("MainPage", Screen());
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Microsoft.Phone.Shell;
 using smartdialer;
 using Xunit;
 
@@ -15,6 +16,7 @@ namespace SmartDialer.Tests
             Do("tap pnSettings 0.1");
             Assert.StartsWith("MainPage", Screen());
             Assert.True(App.FLAG);
+            Assert.Equal(IdleDetectionMode.Enabled, PhoneApplicationService.Current.UserIdleDetectionMode);
         }
 
         static string[] Items(string screen, string list)
@@ -28,13 +30,15 @@ namespace SmartDialer.Tests
         [Fact]
         public void DigitsMatchLetterCombinationsOfNamesAndPrefixesOfNumbers()
         {
-            Start(Ann(), Bob(), Carl());
+            Start(Ann(), Bob(), Carl(), new _contact(4, "Li", "Wei", "13812345678", "") { email = "" });
             Do("type search 53");
             Assert.Equal(new[] { "Ann Lee | +1 555 0101" }, Items(Screen(), "list"));
             Assert.Contains("smartsrch: le \n", Screen());
             Do("key search Back", "key search Back", "type search 23");
             Assert.Equal(new[] { "Carl Jones | 2345" }, Items(Screen(), "list"));
             Assert.Contains("smartsrch: 23 \n", Screen());
+            Do("key search Back", "key search Back", "type search 13812345678");
+            Assert.Equal(new[] { "Li Wei | 13812345678" }, Items(Screen(), "list"));
         }
 
         [Fact]
@@ -42,7 +46,7 @@ namespace SmartDialer.Tests
         {
             Start(Ann(), Bob(), Carl());
             Do("type search 53", "key search Back");
-            Assert.Equal(new[] { "Carl Jones | 2345", "Bob Kim | (555) 0202", "Ann Lee | +1 555 0101", "Bob Kim | (555) 0202" }, Items(Screen(), "list"));
+            Assert.Equal(new[] { "Carl Jones | 2345", "Bob Kim | (555) 0202", "Ann Lee | +1 555 0101" }, Items(Screen(), "list"));
             Do("key search Back");
             Assert.Empty(Items(Screen(), "list"));
             Assert.Contains("lbsearch: 输入搜索           ↓\n", Screen());

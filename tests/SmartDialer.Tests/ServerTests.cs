@@ -89,6 +89,14 @@ namespace SmartDialer.Tests
             Do("type mail @example.com", "tap btnsubscribe");
             Assert.Contains("http://tempuri.org/subscribe nobody@example.com", Served);
             Assert.Equal("[MessageBox] 谢谢!", Shown);
+            Do("tap btnBack", "menu 2", "type mail ann@example.com");
+            int shown = Microsoft.Phone.StandIn.Shown.Count;
+            System.Net.IWebProxy online = System.Net.Http.HttpClient.DefaultProxy;
+            System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:1");
+            try { Do("tap btnsubscribe"); }
+            finally { System.Net.Http.HttpClient.DefaultProxy = online; }
+            Assert.Equal(shown, Microsoft.Phone.StandIn.Shown.Count);
+            Assert.True(((System.Windows.Controls.Button)phone.Find("btnsubscribe")).IsEnabled);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.IsolatedStorage;
 using smartdialer;
 using Xunit;
@@ -38,6 +39,16 @@ namespace SmartDialer.Tests
             Favorite f = new FavoriteList().getContact("Lee+1 555 0101");
             Assert.Equal(2, f.favaction);
             Assert.Equal(0, f.order);
+        }
+
+        [Fact]
+        public void CorruptContactsAndFavouritesLoadAsNone()
+        {
+            foreach (string file in new[] { "contacts.xml", "favs.xml" })
+                using (StreamWriter w = new StreamWriter(IsolatedStorageFile.GetUserStoreForApplication().CreateFile(file)))
+                    w.Write("<x><cont name=\"Ann");
+            Assert.Empty(new _contacts());
+            Assert.Empty(new FavoriteList());
         }
 
         static void firstUsedDaysAgo(int days)

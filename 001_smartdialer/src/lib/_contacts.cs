@@ -26,7 +26,8 @@ namespace smartdialer
             if (f.FileExists(xmlfile))
             {
                 ms = new IsolatedStorageFileStream(xmlfile, FileMode.Open, f);
-                l = XDocument.Load(ms);
+                try { l = XDocument.Load(ms); }
+                catch { l = new XDocument(new XElement("contacts")); }
                 ms.Close();
             }
             else
@@ -53,8 +54,8 @@ namespace smartdialer
                             from p in this
                             select p.info);
                 var ms = new IsolatedStorageFileStream(xmlfile, FileMode.Create, IsolatedStorageFile.GetUserStoreForApplication());
-                l.Save(ms);
-                ms.Close();
+                try { l.Save(ms); }
+                finally { ms.Close(); }
             }
             catch { }
         }

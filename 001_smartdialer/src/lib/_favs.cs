@@ -7,7 +7,7 @@ using System.Xml.Linq;
 
 namespace smartdialer
 {
-    public class Favorite
+    public class Favorite : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -87,7 +87,8 @@ namespace smartdialer
             if (f.FileExists(xmlfile))
             {
                 ms = new IsolatedStorageFileStream(xmlfile, FileMode.Open, f);
-                l = XDocument.Load(ms);
+                try { l = XDocument.Load(ms); }
+                catch { l = new XDocument(new XElement("favs")); }
                 ms.Close();
             }
             else
@@ -112,8 +113,8 @@ namespace smartdialer
                             from p in this
                             select p.info);
                 var ms = new IsolatedStorageFileStream(xmlfile, FileMode.Create, IsolatedStorageFile.GetUserStoreForApplication());
-                l.Save(ms);
-                ms.Close();
+                try { l.Save(ms); }
+                finally { ms.Close(); }
             }
             catch { }
         }

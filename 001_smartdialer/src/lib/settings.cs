@@ -50,8 +50,8 @@ namespace smartdialer
             if (f.FileExists(xmlfile))
             {
                 ms = new IsolatedStorageFileStream(xmlfile, FileMode.Open, f);
-                l = XDocument.Load(ms);
-                ms.Close();
+                try { l = XDocument.Load(ms); }
+                finally { ms.Close(); }
             }
             else 
             {
@@ -78,8 +78,8 @@ namespace smartdialer
                             from p in this
                             select p.info);
                 var ms = new IsolatedStorageFileStream(xmlfile, FileMode.Create, IsolatedStorageFile.GetUserStoreForApplication());
-                l.Save(ms);
-                ms.Close();
+                try { l.Save(ms); }
+                finally { ms.Close(); }
             }
             catch(Exception ex)
             {

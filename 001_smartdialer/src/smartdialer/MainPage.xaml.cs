@@ -171,11 +171,11 @@ namespace smartdialer
 
                             var filtered = new System.Collections.ObjectModel.ObservableCollection<_contact>();
                             List<_contact> L = new List<_contact>();
-                            int res = -1;
+                            long res = -1;
                             
                             foreach (string comb in combinations)
                             {
-                                int.TryParse(comb, out res);
+                                long.TryParse(comb, out res);
                                 if (res > 0)
                                 {
                                     L = (from x in App.CONTACTS where x.num.Replace("(","").Replace(")","").Replace("-","").Replace("+","").StartsWith(comb) select x).ToList();
@@ -186,7 +186,7 @@ namespace smartdialer
                                 }
                                 if (L.Count > 0)
                                 {
-                                    L.ForEach(a => filtered.Add(a));
+                                    L.Where(a => !filtered.Contains(a)).ToList().ForEach(a => filtered.Add(a));
                                     if (!this.bllist.ContainsKey(comb))
                                     {
                                         this.bllist.Add(comb, false);

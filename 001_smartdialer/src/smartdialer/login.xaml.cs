@@ -87,6 +87,7 @@ namespace smartdialer
                     index = source.IndexOf("c_ic c_ic_h_m");
                     if (index == -1)
                     {
+                        showWait(false);
                         break;
                     }
                     else
@@ -205,12 +206,14 @@ namespace smartdialer
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             App.FLAG = true;
+            PhoneApplicationService.Current.UserIdleDetectionMode = IdleDetectionMode.Enabled;
             NavigationService.GoBack();
         }
 
         private void PhoneApplicationPage_BackKeyPress(object sender, System.ComponentModel.CancelEventArgs e)
         {
             App.FLAG = true;
+            PhoneApplicationService.Current.UserIdleDetectionMode = IdleDetectionMode.Enabled;
         }
     }
 }

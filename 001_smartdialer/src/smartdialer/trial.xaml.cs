@@ -139,6 +139,7 @@ namespace smartdialer
                 {
                     try
                     {
+                        if (evt.Error != null) { btnsubscribe.IsEnabled = true; return; }
                         MessageBox.Show("", AppResources.thanks, MessageBoxButton.OK);
                     }
                     catch { btnsubscribe.IsEnabled = true; }

@@ -225,7 +225,7 @@ namespace wellaLin
             }
             catch (Exception e1)
             {
-                auid = e1.Message;
+                Debug.WriteLine(e1.Message);
             }
         }
 
@@ -278,11 +278,11 @@ namespace wellaLin
             }
             if (auid != null)
             {
-                url += "&auid=" + auid;
+                url += "&auid=" + Uri.EscapeDataString(auid);
             }
             if (userAgent != null)
             {
-                url += "&ua=" + userAgent;
+                url += "&ua=" + Uri.EscapeDataString(userAgent);
             }
             if (this.AdHeight != null)
             {
@@ -354,7 +354,7 @@ namespace wellaLin
             }
             if (env != null)
             {
-                url += "&env=" + env;
+                url += "&env=" + Uri.EscapeDataString(env);
             }
             if (Mxsdk != null)
             {
@@ -374,10 +374,10 @@ namespace wellaLin
                         response.ContentLength, response.ContentType);
                     if (response.ContentLength == 0)
                     {
-                        AdFailureEvent(); //raise AdFailed event
+                        Dispatcher.BeginInvoke(() => AdFailureEvent()); //raise AdFailed event
                     } else
                     {
-                        AdSuccessEvent(); //raise AdSuccess event
+                        Dispatcher.BeginInvoke(() => AdSuccessEvent()); //raise AdSuccess event
                     }
                     streamResult = response.GetResponseStream();
                     reader = new StreamReader(streamResult);
@@ -390,10 +390,12 @@ namespace wellaLin
             catch (Exception e)
             {
                 Debug.WriteLine(e.Message);
+                Dispatcher.BeginInvoke(() => AdFailureEvent()); //raise AdFailed event
             }
             finally
             {
-        
+                if (response != null)
+                    response.Close();
             }
         }
 
@@ -434,6 +436,7 @@ namespace wellaLin
                     player.Show();
                 }
                 e.Cancel = true;
+                return;
             }
 
             if (clickBehavior == SHOULD_OVERLAY)

@@ -1,6 +1,7 @@
 namespace wellaLin
 {
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -25,6 +26,7 @@ internal partial class MMOverlayView : UserControl
     int clickBehavior = SHOULD_OVERLAY;
 
     Accelerometer accelerometer;
+    List<Popup> swipePopups = new List<Popup>();
     bool debugMode = true;
 
     PhoneApplicationPage mainPage;
@@ -110,7 +112,7 @@ internal partial class MMOverlayView : UserControl
             if (e.Uri.Query.ToString().Contains("&id"))
             {
                 MarketplaceDetailTask mdt = new MarketplaceDetailTask();
-                mdt.ContentIdentifier = e.Uri.Query.Remove(0, 18);
+                mdt.ContentIdentifier = e.Uri.Query.Substring(e.Uri.Query.IndexOf("&id") + 4);
                 mdt.Show();
             }
 
@@ -210,6 +212,7 @@ internal partial class MMOverlayView : UserControl
                 popSwipeRectangle.Child = swipeRectangle;
 
                 popSwipeRectangle.IsOpen = true;
+                swipePopups.Add(popSwipeRectangle);
             }
 
         }
@@ -217,14 +220,16 @@ internal partial class MMOverlayView : UserControl
         // Callback for the close button
         if (e.Value == "shouldCloseOverlay")
         {
-            OverlayPopup.IsOpen = false;
+            CloseButton_Click(this, null);
 
         }
 
         if (e.Value == "shouldAccelerate")
         {
+            if (accelerometer != null)
+                accelerometer.Stop();
             accelerometer = new Accelerometer();
-            accelerometer.ReadingChanged += new EventHandler<AccelerometerReadingEventArgs>(Accelerometer_ReadingChanged);
+            accelerometer.ReadingChanged += (o, a) => Dispatcher.BeginInvoke(() => Accelerometer_ReadingChanged(o, a));
             accelerometer.Start();
         }
 
@@ -248,6 +253,8 @@ internal partial class MMOverlayView : UserControl
 
     private void OverlayPopup_Closed(object sender, EventArgs e)
     {
+        foreach (Popup p in swipePopups)
+            p.IsOpen = false;
     }
 
     private void OverlayPopup_Opened(object sender, EventArgs e)
@@ -261,7 +268,7 @@ internal partial class MMOverlayView : UserControl
     private void Accelerometer_ReadingChanged(object sender, AccelerometerReadingEventArgs e)
     {
 
-        string script = e.ToString();
+        string script = e.X.ToString() + "," + e.Y.ToString() + "," + e.Z.ToString();
         try
         {
             MMOverlayViewBrowser.InvokeScript("accelerometerCallback", script);
