@@ -19,7 +19,7 @@ namespace smartdialer
 
         void Ad_Loaded(object sender, RoutedEventArgs e)
         {
-            App.FLAG = true;
+            App.StartPageShown = true;
             if (App.adUri == null) {
                 NavigationService.GoBack();
                 return;

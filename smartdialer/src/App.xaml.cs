@@ -17,7 +17,7 @@ namespace smartdialer
     public partial class App : Application
     {
         public static bool
-            FLAG=false;
+            StartPageShown=false;
         public static settings
             settings = new settings();
         public static _contacts

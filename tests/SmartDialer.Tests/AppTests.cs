@@ -15,7 +15,7 @@ namespace SmartDialer.Tests
             Assert.StartsWith("login", Screen());
             Do("tap pnSettings 0.1");
             Assert.StartsWith("MainPage", Screen());
-            Assert.True(App.FLAG);
+            Assert.True(App.StartPageShown);
             Assert.Equal(IdleDetectionMode.Enabled, PhoneApplicationService.Current.UserIdleDetectionMode);
         }
 

@@ -82,7 +82,7 @@ namespace SmartDialer.Tests
             App.settings = new settings();
             App.CONTACTS = new _contacts();
             App.FAVS = new FavoriteList();
-            App.FLAG = false;
+            App.StartPageShown = false;
             App.AdBitmap = null;
             App.adUri = null;
             App.PPenabled = false;

@@ -120,7 +120,7 @@ internal partial class MMOverlayView : UserControl
     }
 
     // Code to execute on Manipulation starting
-    void rectBlue_ManipulationStarted(object sender, ManipulationStartedEventArgs e)
+    void swipeRectangle_ManipulationStarted(object sender, ManipulationStartedEventArgs e)
     {
         string TheScript = "type=touchstart&pageX=" + e.ManipulationOrigin.X.ToString() + "&pageY=" + e.ManipulationOrigin.Y.ToString();
         try
@@ -134,7 +134,7 @@ internal partial class MMOverlayView : UserControl
     }
 
     // Code to execute on Manipulation delta
-    void rectBlue_ManipulationDelta(object sender, ManipulationDeltaEventArgs e)
+    void swipeRectangle_ManipulationDelta(object sender, ManipulationDeltaEventArgs e)
     {
         string TheScript = "type=touchmove&pageX=" + e.ManipulationOrigin.X.ToString() + "&pageY=" + e.ManipulationOrigin.Y.ToString();
         try
@@ -148,7 +148,7 @@ internal partial class MMOverlayView : UserControl
     }
 
     // Code to execute when the manipulation has ended
-    void rectBlue_ManipulationCompleted(object sender, ManipulationCompletedEventArgs e)
+    void swipeRectangle_ManipulationCompleted(object sender, ManipulationCompletedEventArgs e)
     {
         string TheScript = "type=touchend&pageX=" + e.ManipulationOrigin.X.ToString() + "&pageY=" + e.ManipulationOrigin.Y.ToString();
         try
@@ -204,9 +204,9 @@ internal partial class MMOverlayView : UserControl
                 s.Opacity = 0.01;
                 swipeRectangle.Fill = s;
 
-                swipeRectangle.ManipulationStarted += new EventHandler<ManipulationStartedEventArgs>(rectBlue_ManipulationStarted);
-                swipeRectangle.ManipulationDelta += new EventHandler<ManipulationDeltaEventArgs>(rectBlue_ManipulationDelta);
-                swipeRectangle.ManipulationCompleted += new EventHandler<ManipulationCompletedEventArgs>(rectBlue_ManipulationCompleted);
+                swipeRectangle.ManipulationStarted += new EventHandler<ManipulationStartedEventArgs>(swipeRectangle_ManipulationStarted);
+                swipeRectangle.ManipulationDelta += new EventHandler<ManipulationDeltaEventArgs>(swipeRectangle_ManipulationDelta);
+                swipeRectangle.ManipulationCompleted += new EventHandler<ManipulationCompletedEventArgs>(swipeRectangle_ManipulationCompleted);
 
 
                 popSwipeRectangle.Child = swipeRectangle;

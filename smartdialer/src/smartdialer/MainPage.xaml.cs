@@ -27,7 +27,7 @@ namespace smartdialer
         private string[] d8 = { "t", "u", "v", "8" };
         private string[] d9 = { "w", "x", "y", "z", "9" };
         private string[] d0 = { "0", " " };
-        private Dictionary<string, bool> bllist = new Dictionary<string, bool>();
+        private Dictionary<string, bool> matchedCombinations = new Dictionary<string, bool>();
         private bool changed = true;
         private bool searchNumbers = false;
         private int lastLenght = 0;
@@ -62,14 +62,14 @@ namespace smartdialer
 
         private void MainPage_Loaded(object sender, RoutedEventArgs e)
         {
-            if (App.CONTACTS.Count == 0 && !App.FLAG)
+            if (App.CONTACTS.Count == 0 && !App.StartPageShown)
             {
                 this.NavigationService.Navigate(new Uri("/login.xaml", UriKind.Relative));
                 return;
             }
-            if (!App.FLAG && !LicenseCheck.hasLicense())
+            if (!App.StartPageShown && !LicenseCheck.hasLicense())
             {
-                App.FLAG = true;
+                App.StartPageShown = true;
                 this.NavigationService.Navigate(new Uri(App.adUri != null ? "/Ad.xaml" : "/callAds.xaml", UriKind.Relative));
                 return;
             }
@@ -124,7 +124,7 @@ namespace smartdialer
 
                     foreach (string p in currArr)
                     {
-                        if (bllist.ContainsKey(p))
+                        if (matchedCombinations.ContainsKey(p))
                         {
                             foreach (string w in iarr)
                             {
@@ -187,9 +187,9 @@ namespace smartdialer
                                 if (L.Count > 0)
                                 {
                                     L.Where(a => !filtered.Contains(a)).ToList().ForEach(a => filtered.Add(a));
-                                    if (!this.bllist.ContainsKey(comb))
+                                    if (!this.matchedCombinations.ContainsKey(comb))
                                     {
-                                        this.bllist.Add(comb, false);
+                                        this.matchedCombinations.Add(comb, false);
                                     }
                                     smar = smar + comb + " ";
                                 }

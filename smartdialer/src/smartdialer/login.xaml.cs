@@ -120,14 +120,14 @@ namespace smartdialer
                         {
                             contact.last = "";
                         }
-                        bool flag = false;
+                        bool hasNumber = false;
                         index = source.IndexOf("CallAction_" + (uniqueId - 1).ToString() + " t", index);
                         if (index > -1)
                         {
                             index = source.IndexOf("tel:", index) + "tel:".Length;
                             index_end = source.IndexOf("\"", index);
                             contact.num = source.Substring(index, index_end - index).Replace("%2b", "+").Replace("%28", "(").Replace("%29", ")").Replace("%20", " ").Replace("%2a", "*");
-                            flag = true;
+                            hasNumber = true;
                         }
                         else
                         {
@@ -145,7 +145,7 @@ namespace smartdialer
                             contact.email = "";
                             index = 0;
                         }
-                        if (flag) { App.CONTACTS.Add(contact); contact.storeImage(); }
+                        if (hasNumber) { App.CONTACTS.Add(contact); contact.storeImage(); }
                         uniqueId++;
                     }
                     if (lastPage == 0)
@@ -205,14 +205,14 @@ namespace smartdialer
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            App.FLAG = true;
+            App.StartPageShown = true;
             PhoneApplicationService.Current.UserIdleDetectionMode = IdleDetectionMode.Enabled;
             NavigationService.GoBack();
         }
 
         private void PhoneApplicationPage_BackKeyPress(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            App.FLAG = true;
+            App.StartPageShown = true;
             PhoneApplicationService.Current.UserIdleDetectionMode = IdleDetectionMode.Enabled;
         }
     }
