@@ -595,11 +595,10 @@ namespace smartdialer
                 this.container.Children.Add(new TextBlock() { Text = "★ 选择这个收藏的默认动作:                                ", FontSize = 48, Margin = new Thickness(0, 0, 0, 0), HorizontalAlignment = System.Windows.HorizontalAlignment.Left, TextWrapping=TextWrapping.Wrap, Foreground = new SolidColorBrush(Colors.White) });
             }
             {
-                StackPanel pn = new StackPanel();
-                pn.Orientation = System.Windows.Controls.Orientation.Horizontal;
-                pn.Background = new SolidColorBrush(primaryColor);
-                pn.Margin = new Thickness(20);
-                StackPanel items = pn;
+                StackPanel items = new StackPanel();
+                items.Orientation = System.Windows.Controls.Orientation.Horizontal;
+                items.Background = new SolidColorBrush(primaryColor);
+                items.Margin = new Thickness(20);
                 items.Children.Add(new Image() { Source = new BitmapImage(new Uri("/ic/call.png", UriKind.Relative)) });
                 items.Children.Add(new TextBlock() { Text = c.num, VerticalAlignment = System.Windows.VerticalAlignment.Center, Margin = new Thickness(12) });
                 items.MouseLeftButtonDown += (no, ne) =>
@@ -615,11 +614,10 @@ namespace smartdialer
                 };
                 this.container.Children.Add(items);
                 {
-                    StackPanel pn2 = new StackPanel();
-                    pn2.Orientation = System.Windows.Controls.Orientation.Horizontal;
-                    pn2.Background = new SolidColorBrush(primaryColor);
-                    pn2.Margin = new Thickness(20);
-                    items = pn2;
+                    items = new StackPanel();
+                    items.Orientation = System.Windows.Controls.Orientation.Horizontal;
+                    items.Background = new SolidColorBrush(primaryColor);
+                    items.Margin = new Thickness(20);
                     items.Children.Add(new Image() { Source = new BitmapImage(new Uri("/ic/sms.png", UriKind.Relative)) });
                     items.Children.Add(new TextBlock() { Text = c.num, VerticalAlignment = System.Windows.VerticalAlignment.Center, Margin = new Thickness(12) });
                     items.MouseLeftButtonDown += (no, ne) =>
@@ -634,14 +632,12 @@ namespace smartdialer
                         }
                     };
                     this.container.Children.Add(items);
-                    string cmail = c.email;
-                    if (cmail.Length > 0)
+                    if (c.email.Length > 0)
                     {
-                            StackPanel pn3 = new StackPanel();
-                            pn3.Orientation = System.Windows.Controls.Orientation.Horizontal;
-                            pn3.Background = new SolidColorBrush(primaryColor);
-                            pn3.Margin = new Thickness(20);
-                            items = pn3;
+                            items = new StackPanel();
+                            items.Orientation = System.Windows.Controls.Orientation.Horizontal;
+                            items.Background = new SolidColorBrush(primaryColor);
+                            items.Margin = new Thickness(20);
                             items.Children.Add(new Image() { Source = new BitmapImage(new Uri("/ic/mail.png", UriKind.Relative)) });
                             items.Children.Add(new TextBlock() { Text = c.email, VerticalAlignment = System.Windows.VerticalAlignment.Center, Margin = new Thickness(12) });
                             items.MouseLeftButtonDown += (no, ne) =>

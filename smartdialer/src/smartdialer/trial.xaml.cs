@@ -133,7 +133,7 @@ namespace smartdialer
             {
                 btnsubscribe.IsEnabled = false;
                 sda.adServiceSoapClient sda = new sda.adServiceSoapClient();
-                ((IContextChannel)sda.InnerChannel).OperationTimeout = new TimeSpan(0, 0, 20);
+                sda.InnerChannel.OperationTimeout = new TimeSpan(0, 0, 20);
                 sda.subscribeAsync(App.GetDeviceUniqueID(), 5, mail.Text);
                 sda.subscribeCompleted += new EventHandler<System.ComponentModel.AsyncCompletedEventArgs>((object sndr, System.ComponentModel.AsyncCompletedEventArgs evt) =>
                 {
